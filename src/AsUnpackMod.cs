@@ -46,7 +46,7 @@ class AsUnpackMod
             Directory.Delete(dirName, recursive: true);
         }
         Console.WriteLine("\n\nFound " + fi.Name + "  and unpacking it to .\\" +dirName+"\n\n");
-        string extractPath = path +"\\"+ dirName;
+        string extractPath = Path.Combine(path, dirName);
         try
         {
            ZipFile.ExtractToDirectory(sourceArchiveFileName: zipPath, destinationDirectoryName: extractPath);
@@ -57,7 +57,7 @@ class AsUnpackMod
         }
 
         // write out the lab notes
-        string newNotesPath = extractPath + @"\" + dirName + @"_notes.txt";
+        string newNotesPath = Path.Combine(extractPath, dirName + @"_notes.txt");
         string newNotes = notesTemplate.Replace("%0", dirName);
         File.WriteAllText(newNotesPath, newNotes);
         return extractPath;

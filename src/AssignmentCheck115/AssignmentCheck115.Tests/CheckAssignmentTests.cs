@@ -46,6 +46,19 @@ public class CheckAssignmentTests
     }
 
     [Fact]
+    public void UnpacksZipAndWritesNotesAgainOnSecondRun()
+    {
+        string dir = FolderWithZip("Part1/one.qpf");
+        File.WriteAllText(Path.Combine(dir, "notes_template.txt"), "Notes for %0");
+        for (int run = 0; run < 2; run++)
+        {
+            Assert.DoesNotContain("Exception caught", Run(dir, "Part1"));
+            Assert.True(File.Exists(Path.Combine(dir, "YourName", "Part1", "one.qpf")));
+            Assert.Equal("Notes for YourName", File.ReadAllText(Path.Combine(dir, "YourName", "YourName_notes.txt")));
+        }
+    }
+
+    [Fact]
     public void PartWithOneProjectIsGood()
     {
         string output = Run(FolderWithZip("Part1/one.qpf"), "Part1");
