@@ -13,13 +13,9 @@ public class CheckAssignmentTests
         string content = Directory.CreateTempSubdirectory().FullName;
         foreach (string entry in entries)
         {
-            if (entry.EndsWith("/"))
-                Directory.CreateDirectory(Path.Combine(content, entry));
-            else
-            {
-                Directory.CreateDirectory(Path.GetDirectoryName(Path.Combine(content, entry)));
-                File.WriteAllText(Path.Combine(content, entry), "");
-            }
+            string path = Path.Combine(content, entry);
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            if (!entry.EndsWith("/")) File.WriteAllText(path, "");
         }
         string dir = Directory.CreateTempSubdirectory().FullName;
         ZipFile.CreateFromDirectory(content, Path.Combine(dir, "s.zip"));
