@@ -66,7 +66,6 @@ class AsUnpackMod
     // Returns the folder name which is used for the students
     private string getStudentName(string fname)
     {
-        string fn = "YourName";
-        return fn;
+        return "YourName";
     }
 }

@@ -29,7 +29,7 @@ namespace AssignmentCheck2013
             }
             else
             {
-                CheckAssignment ca = new CheckAssignment(args);
+                new CheckAssignment(args);
                 
                 Console.WriteLine("\n\nPress 'Enter' to exit.");
                 Console.ReadLine();
